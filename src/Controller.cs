@@ -463,24 +463,21 @@ public class Controller : MonoBehaviour , AppodealAds.Unity.Common.IRewardedVide
 		AppodealAds.Unity.Api.Appodeal.cache(128);
 		AppodealAds.Unity.Api.Appodeal.initialize(appKey, 8);
 		AppodealAds.Unity.Api.Appodeal.show(8);
+		OneSignal.Init("YOUR_ONESIGNAL_APP_ID", HandleNotification);
 	}
 
 	static void HandleNotification(string message, Dictionary<string, object> additionalData, bool isActive)
 	{
-		// Nothing happens unless a "money" key exists. When it does, every entry's value is parsed
-		// as an int and added to the money balance, not only the "money" one. A value that is not
-		// numeric makes int.Parse throw.
+		// Nothing happens unless a "money" key exists. When it does, its value is parsed as an int
+		// and added to the money balance; the other entries are left alone.
 		bool containsAdditionalData = (additionalData != null && additionalData.ContainsKey("money"));
 		if (containsAdditionalData)
 		{
-			foreach (KeyValuePair<string, object> entry in additionalData)
-			{
-				string valu = entry.Value.ToString();
-				int money = PlayerPrefs.GetInt("money");
-				money = money + int.Parse(valu);
-				PlayerPrefs.SetInt("money", money);
-				PlayerPrefs.Save();
-			}
+			string valu = additionalData["money"].ToString();
+			int money = PlayerPrefs.GetInt("money");
+			money = money + int.Parse(valu);
+			PlayerPrefs.SetInt("money", money);
+			PlayerPrefs.Save();
 		}
 	}
 

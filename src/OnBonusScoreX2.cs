@@ -16,12 +16,12 @@ public class OnBonusScoreX2 : MonoBehaviour {
             if (!StaticParams.player.GetComponent<OnPlayerScoreX2>())
             {
                 StaticParams.player.AddComponent<OnPlayerScoreX2>();
-                StaticParams.coinsMultiplyer++; 
+                StaticParams.scoreMultiplyer++; 
             }
             else
             {
-                OnPlayerScoreX2.time += PlayerPrefs.GetInt("CoinsX2");
-                StaticParams.coinsMultiplyer++; 
+                OnPlayerScoreX2.time += PlayerPrefs.GetInt("ScoreX2");
+                StaticParams.scoreMultiplyer++; 
             }
             Destroy(gameObject);
         }

@@ -135,7 +135,7 @@ public class ShopControllerPlayers : MonoBehaviour {
 
         // Restores the last carousel position; it must be read before RefreshPriceText, which
         // indexes list_price and list_Players with it.
-        sliderCounter = PlayerPrefs.GetInt("sliderCounter");
+        sliderCounter = PlayerPrefs.GetInt("player");
 
         RefreshPriceText();
         RemoveAddRigidbodies();

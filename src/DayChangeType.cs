@@ -1,0 +1,8 @@
+/// <summary>
+/// What TaskBase.WhatIsTheDay reports for a task's saved day.
+/// </summary>
+public enum DayChangeType {
+    noInternet,
+    sameDay,
+    nextDay
+}
