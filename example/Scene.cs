@@ -139,7 +139,7 @@ public static class Scene {
         for (int i = 0; i < 4; i++) {
             GameObject player = Asset("player" + i, Thing("player" + i, "Player", Vector3.zero, null, typeof(Animator), typeof(PlayerMoveVer3), typeof(BoxCollider)));
             player.GetComponent<BoxCollider>().center = new Vector3(0, 1, 0);
-            player.GetComponent<BoxCollider>().size = new Vector3(1, 2, 1);
+            player.GetComponent<BoxCollider>().size = new Vector3(2, 2, 1);
             foreach (string part in new[] { "body", "hair", "tail" }) {
                 Thing(part, "Untagged", Vector3.zero, player.transform, typeof(SkinnedMeshRenderer)).GetComponent<SkinnedMeshRenderer>().material = new Material(Shader.Find("Standard"));
             }
