@@ -31,7 +31,6 @@ public class Transform : Component, IEnumerable {
     }
 
     public Vector3 forward => rotation * Vector3.forward;
-    public int childCount => children.Count;
 
     // Setting the parent keeps the world position, rotation and scale.
     public Transform parent {
@@ -101,8 +100,7 @@ public class SphereCollider : Collider {
 
 [Flags]
 public enum RigidbodyConstraints {
-    None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16,
-    FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+    None = 0, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezeRotation = 112
 }
 
 // Data only: nothing is simulated.
@@ -171,7 +169,6 @@ public class Material : Object {
     }
 
     public Shader shader { get; set; }
-    public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
     public void SetColor(string propertyName, Color value) => colors[propertyName] = value;
 
     public Color GetColor(string propertyName) {
@@ -194,7 +191,6 @@ public class Shader : Object {
 public class Sprite : Object { }
 
 public class Font : Object {
-    public Font() { }
     public Font(string name) => this.name = name;
 }
 

@@ -66,8 +66,6 @@ public sealed class GameObject : Object {
     internal readonly List<Component> comps = new();
     internal bool activeSelfFlag = true, registered;
 
-    public GameObject() : this("New Game Object") { }
-
     public GameObject(string name, params Type[] components) {
         this.name = name;
         bool rect = Array.IndexOf(components, typeof(RectTransform)) >= 0;
@@ -186,7 +184,6 @@ public sealed class Coroutine : YieldInstruction {
     internal bool done;
     internal long yieldFrame;
     internal double resumeAt = -1;
-    internal Coroutine waitFor;
 }
 
 [AttributeUsage(AttributeTargets.Field)]

@@ -49,8 +49,6 @@ public struct Vector3 {
     internal static Vector3 Cross(Vector3 a, Vector3 b) => new(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 
     public static Vector3 Scale(Vector3 a, Vector3 b) => new(a.x * b.x, a.y * b.y, a.z * b.z);
-    public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
-    public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
 
     public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta) {
         Vector3 d = target - current;
@@ -165,21 +163,13 @@ public static class Mathf {
     public const float Rad2Deg = 180f / PI;
 
     public static float Abs(float f) => Math.Abs(f);
-    public static int Abs(int value) => Math.Abs(value);
-    public static float Min(float a, float b) => a < b ? a : b;
-    public static int Min(int a, int b) => a < b ? a : b;
-    public static float Max(float a, float b) => a > b ? a : b;
-    public static int Max(int a, int b) => a > b ? a : b;
     public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
-    public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
     public static float Clamp01(float value) => Clamp(value, 0f, 1f);
     public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
     public static float Sqrt(float f) => (float)Math.Sqrt(f);
     public static float Sin(float f) => (float)Math.Sin(f);
     public static float Cos(float f) => (float)Math.Cos(f);
     public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
-    public static float Round(float f) => (float)Math.Round(f);
-    public static int RoundToInt(float f) => (int)Math.Round(f);
     public static float Repeat(float t, float length) => Clamp(t - (float)Math.Floor(t / length) * length, 0f, length);
 
     public static float DeltaAngle(float current, float target) {
@@ -191,10 +181,6 @@ public static class Mathf {
 
     public static float MoveTowards(float current, float target, float maxDelta) {
         return Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta;
-    }
-
-    public static bool Approximately(float a, float b) {
-        return Math.Abs(b - a) < Math.Max(1E-06f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8f);
     }
 }
 
@@ -226,8 +212,5 @@ public struct Color32 {
 public static class Random {
     static System.Random rng = new System.Random();
 
-    public static void InitState(int seed) => rng = new System.Random(seed);
-    public static float value => (float)rng.NextDouble();
     public static int Range(int min, int max) => min < max ? rng.Next(min, max) : min;
-    public static float Range(float min, float max) => min + (max - min) * value;
 }

@@ -143,24 +143,17 @@ public static class Engine {
 
     // Runs a coroutine up to its next yield and records what it waits for.
     internal static void Advance(Coroutine co) {
-        co.waitFor = null;
         co.resumeAt = -1;
         if (!co.routine.MoveNext()) {
             co.done = true;
             return;
         }
         co.yieldFrame = frame;
-        switch (co.routine.Current) {
-            case WaitForSeconds w: co.resumeAt = now + w.seconds; break;
-            case Coroutine c: co.waitFor = c; break;
-            case IEnumerator e: co.waitFor = co.owner.StartCoroutine(e); break;
-        }
+        if (co.routine.Current is WaitForSeconds w) co.resumeAt = now + w.seconds;
     }
 
     static bool Ready(Coroutine co) {
-        if (frame <= co.yieldFrame) return false;
-        if (co.waitFor != null) return co.waitFor.done;
-        return co.resumeAt < 0 || now + Eps >= co.resumeAt;
+        return frame > co.yieldFrame && (co.resumeAt < 0 || now + Eps >= co.resumeAt);
     }
 
     internal static void DestroyNow(Object o) {
@@ -348,11 +341,8 @@ public static class PlayerPrefs {
 
     public static int GetInt(string key, int defaultValue = 0) => prefs.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
     public static float GetFloat(string key, float defaultValue = 0f) => prefs.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-    public static string GetString(string key, string defaultValue = "") => prefs.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
     public static void SetInt(string key, int value) => prefs[key] = value;
     public static void SetFloat(string key, float value) => prefs[key] = value;
-    public static void SetString(string key, string value) => prefs[key] = value;
-    public static bool HasKey(string key) => prefs.ContainsKey(key);
     public static void DeleteAll() => prefs.Clear();
     public static void Save() { }
 }
@@ -375,7 +365,8 @@ public static class Resources {
             if (a.path == path && !a.asset.destroyed) return type.IsInstanceOfType(a.asset) ? a.asset : null;
         }
         string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
-        return type.IsAssignableFrom(typeof(TextAsset)) && File.Exists(file) ? TextFile(file) : null;
+        if (!type.IsAssignableFrom(typeof(TextAsset)) || !File.Exists(file)) return null;
+        return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileNameWithoutExtension(file) };
     }
 
     public static T[] LoadAll<T>(string path) where T : Object {
@@ -385,16 +376,8 @@ public static class Resources {
             bool inside = folder.Length == 0 || a.path == folder || a.path.StartsWith(folder + "/");
             if (inside && a.asset is T t && !a.asset.destroyed) found.Add(t);
         }
-        string dir = Path.Combine(AppContext.BaseDirectory, "Resources", folder);
-        if (typeof(T).IsAssignableFrom(typeof(TextAsset)) && Directory.Exists(dir)) {
-            string[] files = Directory.GetFiles(dir, "*.txt", SearchOption.AllDirectories);
-            Array.Sort(files, StringComparer.Ordinal);
-            foreach (string file in files) found.Add((T)(Object)TextFile(file));
-        }
         return found.ToArray();
     }
-
-    static TextAsset TextFile(string file) => new TextAsset(File.ReadAllText(file)) { name = Path.GetFileNameWithoutExtension(file) };
 
     public static Object[] FindObjectsOfTypeAll(Type type) {
         List<Object> found = Engine.all.FindAll(o => !o.destroyed && type.IsInstanceOfType(o));

@@ -30,7 +30,6 @@ namespace UnityEngine.Events {
         readonly List<UnityAction> calls = new();
 
         public void AddListener(UnityAction call) => calls.Add(call);
-        public void RemoveListener(UnityAction call) => calls.RemoveAll(c => c == call);
 
         public void Invoke() {
             foreach (UnityAction call in calls.ToArray()) call();
@@ -41,7 +40,6 @@ namespace UnityEngine.Events {
         readonly List<UnityAction<T0>> calls = new();
 
         public void AddListener(UnityAction<T0> call) => calls.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => calls.RemoveAll(c => c == call);
 
         public void Invoke(T0 arg0) {
             foreach (UnityAction<T0> call in calls.ToArray()) call(arg0);
