@@ -7,8 +7,6 @@ using UnityEngine.UI;
 using VacuumShaders.CurvedWorld;
 
 public static class Scene {
-    static GameObject prefabEffect;
-
     /// <summary>
     /// Starts the game afresh: clears the engine and the game's static state, then builds the scene.
     /// </summary>
@@ -99,7 +97,7 @@ public static class Scene {
     }
 
     static void RegisterPrefabs() {
-        prefabEffect = Asset("RoadElements/3D_PickItem", new GameObject("3D_PickItem"));
+        GameObject prefabEffect = Asset("RoadElements/3D_PickItem", new GameObject("3D_PickItem"));
         Asset("RoadElements/3D_PickItem_02", new GameObject("3D_PickItem_02"));
         GameObject shieldEffect = Asset("MagicEffectShield", new GameObject("MagicEffectShield"));
         GameObject turboEffect = Asset("FxSpeedFront", new GameObject("FxSpeedFront"));
