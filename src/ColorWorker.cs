@@ -99,28 +99,27 @@ public class ColorWorker : MonoBehaviour {
                 SkinnedMeshRenderer _bodyMesh = part.GetComponent<SkinnedMeshRenderer>();
                 _bodyMesh.material.shader = Shader.Find("Standard");
                 //Standardfarben für Player 0 bis 3, zu Anzeigezwecken
-                if (_player.name == "player0" && PlayerPrefs.GetFloat(_player.name + _objectToChange + "_r") == 0)
+                if (_player.name == "player0" && !PlayerPrefs.HasKey(_player.name + _objectToChange + "_r"))
                 {
-                    // GetFloat returns 0 for a missing key, so a red of 0 counts as "nothing
-                    // saved". Only the requested part's red is checked, yet defaults for all three
-                    // parts are written.
+                    // Nothing saved yet for the requested part: defaults for all three parts are
+                    // written.
                     StoreDefaultColor(_player.name, "hair", .329f, .121f, .427f, 1);
                     StoreDefaultColor(_player.name, "tail", .329f, .121f, .427f, 1);
                     StoreDefaultColor(_player.name, "body", .560f, .564f, .564f, 1);
                 }
-                else if (_player.name == "player1" && PlayerPrefs.GetFloat(_player.name + _objectToChange + "_r") == 0)
+                else if (_player.name == "player1" && !PlayerPrefs.HasKey(_player.name + _objectToChange + "_r"))
                 {
                     StoreDefaultColor(_player.name, "hair", .035294f, 0f, .466666f, 1);
                     StoreDefaultColor(_player.name, "tail", .035294f, 0f, .466666f, 1);
                     StoreDefaultColor(_player.name, "body", 0f, 0f, .1764f, 1);
                 }
-                else if (_player.name == "player2" && PlayerPrefs.GetFloat(_player.name + _objectToChange + "_r") == 0)
+                else if (_player.name == "player2" && !PlayerPrefs.HasKey(_player.name + _objectToChange + "_r"))
                 {
                     StoreDefaultColor(_player.name, "hair", .831f, .666f, .125f, 1);
                     StoreDefaultColor(_player.name, "tail", .831f, .666f, .125f, 1);
                     StoreDefaultColor(_player.name, "body", .98f, .682f, .333f, 1);
                 }
-                else if (_player.name == "player3" && PlayerPrefs.GetFloat(_player.name + _objectToChange + "_r") == 0)
+                else if (_player.name == "player3" && !PlayerPrefs.HasKey(_player.name + _objectToChange + "_r"))
                 {
                     // 255/255 = 1 and 153/255 = 0.6.
                     StoreDefaultColor(_player.name, "hair", (255f / 255f), 0f, (153f / 255f), 1);

@@ -185,18 +185,17 @@ public class Controller : MonoBehaviour , AppodealAds.Unity.Common.IRewardedVide
 
 			Social.localUser.Authenticate((bool success) =>
 			{
-			});
-
-			if (Social.localUser.authenticated)
-			{
-				Social.ReportScore(PlayerPrefs.GetInt("BestScore"), "YOUR_LEADERBOARD_ID", (bool success) =>
+				if (Social.localUser.authenticated)
 				{
-					if (success)
+					Social.ReportScore(PlayerPrefs.GetInt("BestScore"), "YOUR_LEADERBOARD_ID", (bool success) =>
 					{
-						((GooglePlayGames.PlayGamesPlatform)Social.Active).ShowLeaderboardUI("YOUR_LEADERBOARD_ID");
-					}
-				});
-			}
+						if (success)
+						{
+							((GooglePlayGames.PlayGamesPlatform)Social.Active).ShowLeaderboardUI("YOUR_LEADERBOARD_ID");
+						}
+					});
+				}
+			});
 
 		});
 
@@ -380,6 +379,7 @@ public class Controller : MonoBehaviour , AppodealAds.Unity.Common.IRewardedVide
 		GetComponent<ShopControllerBonusesLlider>().AwakeStorePrices(res.GetComponent<OnBonusForShop>());
 		staticParams.list_Bonuses.Add(res);
 
+		loadPercent = 98;
 		textLoading.text = "Loading... " + loadPercent.ToString() + "%";
 		RectTransformImage_ProgressBarProcess.localScale = new Vector3(loadPercent * 0.01f, RectTransformImage_ProgressBarProcess.localScale.y, RectTransformImage_ProgressBarProcess.localScale.z);
 		yield return new WaitForEndOfFrame();
@@ -537,8 +537,8 @@ public class Controller : MonoBehaviour , AppodealAds.Unity.Common.IRewardedVide
 			go.transform.position = new Vector3(go.transform.position.x, go.transform.position.y, -222);
 		}
 
-		StartCoroutine(TrackWorker());		
-		StartCoroutine(CurvedChanger());
+		StartCoroutine(trackWorker = TrackWorker());		
+		StartCoroutine(curvedChanger = CurvedChanger());
 
 		// The camera follows the child named "LookAt". If the character has no such child, the
 		// camera keeps its previous target.
@@ -576,12 +576,15 @@ public class Controller : MonoBehaviour , AppodealAds.Unity.Common.IRewardedVide
 		goPanelGameover.SetActive(false);
 
 		StartCoroutine(StaticParams.player.GetComponent<PlayerMoveVer3>().Alive());
-		StartCoroutine(TrackWorker());
-		StartCoroutine(CurvedChanger());
+		StartCoroutine(trackWorker = TrackWorker());
+		StartCoroutine(curvedChanger = CurvedChanger());
 	}
 
 	public void GameOver()
 	{
+		// The run's track and bend coroutines stop here; StartGame and Restart start them anew.
+		StopCoroutine(trackWorker);
+		StopCoroutine(curvedChanger);
 		// When a rewarded video is ready, the continue offer is shown and the best score is not
 		// saved yet. Otherwise the run ends immediately and the interstitial is shown.
 		if (AppodealAds.Unity.Api.Appodeal.isLoaded(AppodealAds.Unity.Api.Appodeal.REWARDED_VIDEO))
@@ -611,8 +614,8 @@ public class Controller : MonoBehaviour , AppodealAds.Unity.Common.IRewardedVide
 
 	/// <summary>
 	/// The player has 4 seconds to press the video button. If it has not been pressed by then, the
-	/// game returns to the menu and shows an interstitial. The flag is cleared either way, ready
-	/// for the next game over.
+	/// best score is saved, and the game returns to the menu and shows an interstitial. The flag is
+	/// cleared either way, ready for the next game over.
 	/// </summary>
 	IEnumerator WaitWorWathVideoPressed(string _string)
 	{
@@ -623,6 +626,10 @@ public class Controller : MonoBehaviour , AppodealAds.Unity.Common.IRewardedVide
 
 		if (!onButtonVideoPressed)
 		{
+			if (PlayerPrefs.GetInt("BestScore") < StaticParams.score)
+			{
+				PlayerPrefs.SetInt("BestScore", (int)StaticParams.score);
+			}
 			goPanelPanelGameOverClock.SetActive(false);
 			GoToMainMenu();
 			interstital.showInterstitial();
@@ -710,6 +717,8 @@ public class Controller : MonoBehaviour , AppodealAds.Unity.Common.IRewardedVide
 
 	int[] randomMas;
 	System.Random random = new System.Random();
+	IEnumerator trackWorker;
+	IEnumerator curvedChanger;
 
 	/// <summary>
 	/// Runs every 0.3 s until the coroutine is stopped. It recycles sections the player has left

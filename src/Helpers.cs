@@ -23,7 +23,7 @@ public class Helpers {
     public static GameObject[] FindAll(Type type) {
         UnityEngine.Object[] objs = Resources.FindObjectsOfTypeAll(type);
         Debug.Log(objs.Length);
-        return Resources.FindObjectsOfTypeAll(type) as GameObject[];
+        return Array.ConvertAll(objs, o => o is Component ? ((Component)o).gameObject : o as GameObject);
     }
 
     public static GameObject Find(string name) {

@@ -80,7 +80,10 @@ public class Language : MonoBehaviour
         GameObject[] texts = Helpers.FindAll("Text");
         foreach (GameObject go in texts)
         {
-            go.GetComponent<Text>().font = fnt;
+            if (go.GetComponent<Text>() != null)
+            {
+                go.GetComponent<Text>().font = fnt;
+            }
         }
     }
 

@@ -80,12 +80,17 @@ public class MagnetController : MonoBehaviour {
     {
         isMagnetActive = false;
         // Once isMagnetActive is false nothing new is caught; the magnet stays until caught items
-        // are gone.
+        // are gone, and stays on when another magnet was picked up meanwhile.
         while(list_Bonuses.Count > 0)
         {
             yield return new WaitForEndOfFrame();
         }
+        if (isMagnetActive)
+        {
+            yield break;
+        }
         playerHaveMagnet = false;
+        magmetTimer = 0f;
         list_Bonuses.Clear();
         gameObject.SetActive(false);
         Destroy(gameObject);

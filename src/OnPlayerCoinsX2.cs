@@ -30,5 +30,7 @@ public class OnPlayerCoinsX2 : MonoBehaviour {
 
         // Resets to 1 rather than stepping down once.
         StaticParams.coinsMultiplyer = 1; 
+        // Removed, so the next pickup adds a fresh timer.
+        Destroy(GetComponent<OnPlayerCoinsX2>());
     }
 }

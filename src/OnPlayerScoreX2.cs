@@ -30,5 +30,7 @@ public class OnPlayerScoreX2 : MonoBehaviour
         }
 
         StaticParams.scoreMultiplyer = 1;
+        // Removed, so the next pickup adds a fresh timer.
+        Destroy(GetComponent<OnPlayerScoreX2>());
     }
 }

@@ -41,10 +41,10 @@ public class OnPlayerShield : MonoBehaviour {
             yield return new WaitForEndOfFrame();
         }
 
-        // The effect and god end together; removing the component lets the next pickup add a fresh
-        // one.
+        // The effect ends, and god too unless a turbo still grants it; removing the component lets
+        // the next pickup add a fresh one.
         Destroy(goEffectOnPlayer);
-        playerMoveVer3.god = false;
+        playerMoveVer3.god = playerMoveVer3.GetComponent<OnPlayerTurbo>() != null;
         Destroy(GetComponent<OnPlayerShield>());
     }
 }

@@ -55,15 +55,21 @@ public class OnPlayerTurbo : MonoBehaviour {
         Destroy(goEffectTurboFront);
 
         // god stays true until the speed is back at defaultSpeed, with the same 10 per second
-        // rate.
-        while (playerMoveVer3.speedMoveForvard > defaultSpeed)
+        // rate. A turbo picked up meanwhile adds time, and the turbo starts again.
+        while (playerMoveVer3.speedMoveForvard > defaultSpeed && time <= 0)
         {
             playerMoveVer3.speedMoveForvard = Mathf.MoveTowards(playerMoveVer3.speedMoveForvard, defaultSpeed, Time.deltaTime * 10);
             yield return new WaitForEndOfFrame();
         }
+        if (time > 0)
+        {
+            StartCoroutine(Do());
+            yield break;
+        }
         
         StaticParams.scoreMultiplyer = 1;
-        playerMoveVer3.god = false;
+        // god ends unless a shield still grants it.
+        playerMoveVer3.god = playerMoveVer3.GetComponent<OnPlayerShield>() != null;
 
         Destroy(GetComponent<OnPlayerTurbo>());
     }

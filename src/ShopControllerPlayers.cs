@@ -99,19 +99,20 @@ public class ShopControllerPlayers : MonoBehaviour {
 
         buttonRatingInMenu.onClick.AddListener(() => {
             PlayGamesPlatform.Activate();
-            // Authentication is asynchronous, so the authenticated check below only passes once a
-            // previous press has already signed the user in.
-            Social.localUser.Authenticate((bool success) => {});
-            if (Social.localUser.authenticated) {
-                Social.ReportScore(PlayerPrefs.GetInt("BestScore"), "YOUR_LEADERBOARD_ID", (bool success) => {
-                    if (success) {
-                        ((PlayGamesPlatform)Social.Active).ShowLeaderboardUI("YOUR_LEADERBOARD_ID");
-                    } else {
-                        // can't take leaderboard
-                    }
-                });
+            // Authentication is asynchronous, so the score is reported once it has signed the user
+            // in.
+            Social.localUser.Authenticate((bool success) => {
+                if (Social.localUser.authenticated) {
+                    Social.ReportScore(PlayerPrefs.GetInt("BestScore"), "YOUR_LEADERBOARD_ID", (bool success) => {
+                        if (success) {
+                            ((PlayGamesPlatform)Social.Active).ShowLeaderboardUI("YOUR_LEADERBOARD_ID");
+                        } else {
+                            // can't take leaderboard
+                        }
+                    });
 
-            }
+                }
+            });
         });
 
         // Shifts every slot left by distanceBetween once per step of sliderCounter; with the
@@ -203,15 +204,14 @@ public class ShopControllerPlayers : MonoBehaviour {
 
     private void Update() {
         if (isShopActiveNow) {
+            // The selected character spins at one unit per second.
+            lerpToRotation += Time.deltaTime;
             for (int i = 0; i < list_Players.Count; i++) {
                 Vector3 position = list_Players[i].transform.position;
                 // MoveTowards moves at most positionDamping units per second, so with the default
                 // 4 a slide of 8 units takes 2 seconds.
                 position = Vector3.MoveTowards(position, new Vector3(list_Positions[i], list_Players[i].transform.position.y, defaultZposition), positionDamping * Time.deltaTime);
 
-                // Accumulates once per character per frame, so with nine characters the selected
-                // one spins nine times faster than one unit per second.
-                lerpToRotation += Time.deltaTime;
                 if (i == sliderCounter) {
                     list_Players[i].transform.localRotation =
                         Quaternion.EulerRotation(

@@ -62,8 +62,8 @@ public class SoundEffectsController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Picks any clip whose name contains the text; throws if none match, because Random.Range(0,
-    /// 0) returns 0 and indexes an empty list.
+    /// Picks any clip whose name contains the text, or null when none match, which the play
+    /// methods treat as silence.
     /// </summary>
     public static AudioClip SelectRandom(string _name) {
         List<AudioClip> list = new List<AudioClip>();
@@ -72,7 +72,7 @@ public class SoundEffectsController : MonoBehaviour {
                 list.Add(p);
             }
         }
-        return list[Random.Range(0, list.Count)];
+        return list.Count == 0 ? null : list[Random.Range(0, list.Count)];
     }
 
     /// <summary>

@@ -341,6 +341,7 @@ public static class PlayerPrefs {
 
     public static int GetInt(string key, int defaultValue = 0) => prefs.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
     public static float GetFloat(string key, float defaultValue = 0f) => prefs.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
+    public static bool HasKey(string key) => prefs.ContainsKey(key);
     public static void SetInt(string key, int value) => prefs[key] = value;
     public static void SetFloat(string key, float value) => prefs[key] = value;
     public static void DeleteAll() => prefs.Clear();

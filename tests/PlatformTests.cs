@@ -22,6 +22,7 @@ public class PlatformTests : GameTest {
         Assert.Contains("PlayClipAtPoint slide", log.ToString());
         Assert.Equal(0, PlayerPrefs.GetInt("isSound"));
         Assert.True(music.isPlaying);
+        Assert.Null(SoundEffectsController.SelectRandom("jump"));
     }
 
     [Fact]
@@ -39,6 +40,7 @@ public class PlatformTests : GameTest {
     [Fact]
     public void Russian_without_a_table_gets_English_lines_and_the_Cyrillic_font() {
         Application.systemLanguage = SystemLanguage.Russian;
+        new GameObject("TextFrame");
         Load();
         Assert.Equal("Russian", Language.sLanguage);
         Assert.Equal("Not enough money", Language.Translate(TextMessage.notEnoughMoney));
@@ -124,11 +126,11 @@ public class PlatformTests : GameTest {
         target.transform.position = new Vector3(1, 2, 20);
         CameraFollowFirst follow = new GameObject("Camera", typeof(CameraFollowFirst)).GetComponent<CameraFollowFirst>();
         follow.target = target;
-        follow.targetUP = 1;
-        follow.targetDistance = 1;
+        follow.targetUP = 1.5f;
+        follow.targetDistance = 2;
         Do("wait 2");
-        Assert.Equal(15f, follow.transform.position.z, 2);
-        Assert.Equal(2f, follow.transform.position.y, 2);
+        Assert.Equal(13f, follow.transform.position.z, 2);
+        Assert.Equal(3.5f, follow.transform.position.y, 2);
     }
 
     [Fact]

@@ -55,6 +55,12 @@ public class RunTests : GameTest {
         float y = bend._V_CW_Bend_Y;
         Do("wait 1");
         Assert.Equal(y - 0.4f, bend._V_CW_Bend_Y, 3);
+
+        // A second run has one bend changer: the bend holds at -6 until its first check at 7 s.
+        Do("key LeftArrow", "wait 6", "click ButtonPlay_players", "wait 0.1");
+        bend._V_CW_Bend_Y = -6;
+        Do("wait 6");
+        Assert.Equal(-6f, bend._V_CW_Bend_Y);
     }
 
     [Fact]
@@ -71,6 +77,20 @@ public class RunTests : GameTest {
         Do("wait 7");
         Assert.Equal(1, StaticParams.coinsMultiplyer);
         Assert.Equal(1, StaticParams.scoreMultiplyer);
+
+        // After they ran out: fresh timers; a second ScoreX2 adds the ScoreX2 time.
+        PlayerPrefs.SetInt("ScoreX2", 3);
+        Drop("ScoreX2", 2);
+        Drop("ScoreX2", 4);
+        Drop("CoinsX2", 6);
+        Do("wait 0.5");
+        Assert.Equal(3, StaticParams.scoreMultiplyer);
+        Assert.Equal(2, StaticParams.coinsMultiplyer);
+        Do("wait 5");
+        Assert.Equal(3, StaticParams.scoreMultiplyer);
+        Do("wait 4");
+        Assert.Equal(1, StaticParams.scoreMultiplyer);
+        Assert.Equal(1, StaticParams.coinsMultiplyer);
     }
 
     [Fact]
@@ -87,7 +107,11 @@ public class RunTests : GameTest {
 
         Do("wait 4");
         Do("click ButtonPlay_players", "wait 0.4");
+        PlayerPrefs.SetInt("shield", 1);
         Drop("Turbo", 2);
+        Drop("Shield", 4);
+        Do("wait 1.5");
+        Assert.True(StaticParams.player.GetComponent<PlayerMoveVer3>().god);
         Do("wait 0.3", "key RightArrow", "wait 2");
         Assert.False(StaticParams.isGameOver);
         Assert.Equal(3, StaticParams.scoreMultiplyer);
@@ -141,6 +165,7 @@ public class RunTests : GameTest {
         Assert.Equal(GameMenu.shopPlayer, Game.currentGameMenu);
         Assert.True(Shown("PanelShopPlayers") && !Shown("PanelGameOverClock"));
         Assert.Contains("Interstitial shown", log.ToString());
+        Assert.Equal((int)StaticParams.score, PlayerPrefs.GetInt("BestScore"));
     }
 
     [Fact]

@@ -147,6 +147,11 @@ public class ShopTests : GameTest {
         Part(Player0, "hair").SetColor("_Color", new Color(0, 0, 0, 1));
         Do("click ButtonChangeShop", "click ButtonShopBonusesBack");
         Assert.Equal(new Color(1, 0, 0, 1), Part(Player0, "hair").GetColor("_Color"));
+        // A saved colour with no red comes back too, and the other parts keep theirs.
+        Do("click ButtonPaint", "click ButtonHead", "color 0 1 0", "wait 0.1", "click ButtonPaint");
+        Do("click ButtonChangeShop", "click ButtonShopBonusesBack");
+        Assert.Equal(new Color(0, 1, 0, 1), Part(Player0, "hair").GetColor("_Color"));
+        Assert.Equal(new Color(0.5f, 0, 1, 1), Part(Player0, "body").GetColor("_Color"));
     }
 
     static Transform Player0 {
