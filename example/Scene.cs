@@ -57,7 +57,7 @@ public static class Scene {
         Language.RU = Language.EN = null;
         MagnetController.playerHaveMagnet = false;
         MagnetController.isMagnetActive = false;
-        MagnetController.magmetTimer = 0f;
+        MagnetController.magnetTimer = 0f;
         SoundEffectsController.list_sound_effects.Clear();
         SoundMusicController.list_font_music.Clear();
         OnPlayerAlive.effect = null;
@@ -149,7 +149,7 @@ public static class Scene {
 
         Asset("RoadElements/Coin", Thing("Coin", "Coin", Vector3.zero, null, typeof(BoxCollider), typeof(OnBonusCoin)));
         GameObject bomb = Bonus("Bomb", typeof(OnBonusBomb), typeof(SphereCollider));
-        bomb.GetComponent<OnBonusBomb>().effeectChildren = prefabEffect;
+        bomb.GetComponent<OnBonusBomb>().effectChildren = prefabEffect;
         bomb.GetComponent<SphereCollider>().radius = 10f;
         bomb.GetComponent<SphereCollider>().enabled = false;
         bomb.GetComponent<OnBonusForShop>().prices = new int[0];

@@ -79,9 +79,9 @@ public class Controller : MonoBehaviour , AppodealAds.Unity.Common.IRewardedVide
 
 	bool onButtonVideoPressed = false;
 
-	public GoogleAnalyticsV4 componentAnalitycs;
+	public GoogleAnalyticsV4 componentAnalytics;
 
-	AdmobVNTIS_Interstitial interstital;
+	AdmobVNTIS_Interstitial interstitial;
 
 	string appKey = "YOUR_APPODEAL_APP_KEY";
 
@@ -221,7 +221,7 @@ public class Controller : MonoBehaviour , AppodealAds.Unity.Common.IRewardedVide
 
 		Helpers.Find("ButtonSounds").GetComponent<Button>().onClick.AddListener(() =>
 		{
-			SoundMusicController.SwotchON_OFFSound();
+			SoundMusicController.SwitchON_OFFSound();
 		});
 
 		btnButtonWatchVideo.onClick.AddListener(() =>
@@ -435,17 +435,17 @@ public class Controller : MonoBehaviour , AppodealAds.Unity.Common.IRewardedVide
 
 	void InitPlugins()
 	{
-		interstital = FindObjectOfType<AdmobVNTIS_Interstitial>();
-		interstital.prepareInterstitial();
+		interstitial = FindObjectOfType<AdmobVNTIS_Interstitial>();
+		interstitial.prepareInterstitial();
 
-		componentAnalitycs = FindObjectOfType<GoogleAnalyticsV4>();
-		componentAnalitycs.StartSession();
-		componentAnalitycs.LogEvent("App Lauched", "Main menu entered", "User in menu", 0);		
-		componentAnalitycs.LogEvent(new EventHitBuilder()
+		componentAnalytics = FindObjectOfType<GoogleAnalyticsV4>();
+		componentAnalytics.StartSession();
+		componentAnalytics.LogEvent("App Lauched", "Main menu entered", "User in menu", 0);		
+		componentAnalytics.LogEvent(new EventHitBuilder()
 			.SetEventCategory("Game Started")
 			.SetEventAction("Start")
 		);
-		componentAnalitycs.LogScreen("Game");
+		componentAnalytics.LogScreen("Game");
 
 		AppodealAds.Unity.Api.UserSettings settings = new AppodealAds.Unity.Api.UserSettings();
 		settings
@@ -591,7 +591,7 @@ public class Controller : MonoBehaviour , AppodealAds.Unity.Common.IRewardedVide
 		{
 			goPanelPanelGameOverClock.SetActive(true);
 			textTextGameOverClock.text = "Save your score: " + ((int)StaticParams.score).ToString() + "\nAnd continue!";
-			StartCoroutine(WaitWorWathVideoPressed(string.Empty));
+			StartCoroutine(WaitForWatchVideoPressed(string.Empty));
 		}
 		else
 		{
@@ -605,8 +605,8 @@ public class Controller : MonoBehaviour , AppodealAds.Unity.Common.IRewardedVide
 			}
 			textScoreGameOver.text = "Score: " + (int)StaticParams.score + "\nBest: " + PlayerPrefs.GetInt("BestScore");
 			AppodealAds.Unity.Api.Appodeal.cache(AppodealAds.Unity.Api.Appodeal.REWARDED_VIDEO);
-			interstital.showInterstitial();
-			interstital.prepareInterstitial();
+			interstitial.showInterstitial();
+			interstitial.prepareInterstitial();
 		}
 		OnGameOver();
 		TaskController.instance.OnGameoverCheckCompletedTasks();
@@ -617,7 +617,7 @@ public class Controller : MonoBehaviour , AppodealAds.Unity.Common.IRewardedVide
 	/// best score is saved, and the game returns to the menu and shows an interstitial. The flag is
 	/// cleared either way, ready for the next game over.
 	/// </summary>
-	IEnumerator WaitWorWathVideoPressed(string _string)
+	IEnumerator WaitForWatchVideoPressed(string _string)
 	{
 		textScoreGameOver.text = "Waiting for video...";
 		// The tasks button stays locked during the decision window.
@@ -632,8 +632,8 @@ public class Controller : MonoBehaviour , AppodealAds.Unity.Common.IRewardedVide
 			}
 			goPanelPanelGameOverClock.SetActive(false);
 			GoToMainMenu();
-			interstital.showInterstitial();
-			interstital.prepareInterstitial();
+			interstitial.showInterstitial();
+			interstitial.prepareInterstitial();
 		}
 		btnButtonShowTasks_InGame.interactable = true;
 		onButtonVideoPressed = false;
@@ -669,7 +669,7 @@ public class Controller : MonoBehaviour , AppodealAds.Unity.Common.IRewardedVide
 		}
 
 		MagnetController.isMagnetActive = false;
-		MagnetController.magmetTimer = 0f;
+		MagnetController.magnetTimer = 0f;
 		MagnetController.playerHaveMagnet = false;
 		// Bonus effects attached to the player are found by exact child name. Renaming those
 		// prefabs or children would leave the effects active into the next run.
@@ -740,7 +740,7 @@ public class Controller : MonoBehaviour , AppodealAds.Unity.Common.IRewardedVide
 					if (list_ActiveSections[i].transform.position.z < StaticParams.player.transform.position.z + list_ActiveSections[i].
 						GetComponent<Track>().terrainSizeZ * 2)
 					{
-						list_ActiveSections[i].GetComponent<Track>().StartRoteteAnimations();
+						list_ActiveSections[i].GetComponent<Track>().StartRotateAnimations();
 					}
 					else
 					{
@@ -816,7 +816,7 @@ public class Controller : MonoBehaviour , AppodealAds.Unity.Common.IRewardedVide
 
 	void OnApplicationQuit()
 	{
-		componentAnalitycs.StopSession();
+		componentAnalytics.StopSession();
 	}
 
 	#region AppodealPlugin

@@ -11,7 +11,7 @@ public class MagnetController : MonoBehaviour {
     public static bool playerHaveMagnet = false;
 
     public static bool isMagnetActive;
-    public static float magmetTimer;
+    public static float magnetTimer;
     Transform targetPlayer;
     
 	// Use this for initialization
@@ -22,7 +22,7 @@ public class MagnetController : MonoBehaviour {
             PlayerPrefs.SetInt("magnet", 8);
         }
         // Added, not assigned, because the static timer may already hold time.
-        magmetTimer += PlayerPrefs.GetInt("magnet");
+        magnetTimer += PlayerPrefs.GetInt("magnet");
         targetPlayer = StaticParams.player.transform;
         playerHaveMagnet = true;
 	}
@@ -32,8 +32,8 @@ public class MagnetController : MonoBehaviour {
 
         if (playerHaveMagnet && !StaticParams.isGameOver)
         {
-            magmetTimer -= Time.deltaTime;
-            if (magmetTimer < 0)
+            magnetTimer -= Time.deltaTime;
+            if (magnetTimer < 0)
             {
                 StartCoroutine(StopMagnet());
             }
@@ -90,7 +90,7 @@ public class MagnetController : MonoBehaviour {
             yield break;
         }
         playerHaveMagnet = false;
-        magmetTimer = 0f;
+        magnetTimer = 0f;
         list_Bonuses.Clear();
         gameObject.SetActive(false);
         Destroy(gameObject);

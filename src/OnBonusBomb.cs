@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class OnBonusBomb : MonoBehaviour {
 
-    public GameObject effeectChildren;
+    public GameObject effectChildren;
     private Track currentTrack;
 
     public bool inMenu;
@@ -30,7 +30,7 @@ public class OnBonusBomb : MonoBehaviour {
             }
             else if (coll.tag == "Obstacle")
             {
-                GameObject go = Instantiate(effeectChildren, coll.gameObject.transform.position, Quaternion.identity) as GameObject;
+                GameObject go = Instantiate(effectChildren, coll.gameObject.transform.position, Quaternion.identity) as GameObject;
                 Destroy(go, 2f);
 
                 if (currentTrack)

@@ -47,7 +47,7 @@ public class SoundMusicController : MonoBehaviour {
     /// <summary>
     /// Toggles the inverted flag and the runtime flag together.
     /// </summary>
-    public static void SwotchON_OFFSound() {
+    public static void SwitchON_OFFSound() {
         if (PlayerPrefs.GetInt("isSound") == 0) {
             PlayerPrefs.SetInt("isSound", 1);
             StaticParams.isSound = false;

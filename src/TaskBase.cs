@@ -50,11 +50,11 @@ public abstract class TaskBase : MonoBehaviour {
     /// </summary>
     public virtual TaskPanelParams InitializeElementPanelParams(string _taskName) {
         TaskPanelParams param = new TaskPanelParams();
-        GameObject goTaskElemetInPanel = (GameObject)Helpers.Find(_taskName, typeof(GameObject));
-        param.elementInPanel = goTaskElemetInPanel;
+        GameObject goTaskElementInPanel = (GameObject)Helpers.Find(_taskName, typeof(GameObject));
+        param.elementInPanel = goTaskElementInPanel;
         param.list_levels = new List<GameObject>();
         // Throws if no object with this name exists, because Find returns null.
-        foreach (Transform tr in goTaskElemetInPanel.transform) {
+        foreach (Transform tr in goTaskElementInPanel.transform) {
             if (tr.name.Contains("Level_")) {
                 param.list_levels.Add(tr.gameObject);
             } else if (tr.name.Contains("TextTask")) {

@@ -49,7 +49,7 @@ public class Track : MonoBehaviour {
         }
     }
 
-    public void StartRoteteAnimations()
+    public void StartRotateAnimations()
     {
         SetAnimatorsEnabled(true);
     }
