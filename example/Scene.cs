@@ -59,7 +59,7 @@ public static class Scene {
         MagnetController.isMagnetActive = false;
         MagnetController.magnetTimer = 0f;
         SoundEffectsController.list_sound_effects.Clear();
-        SoundMusicController.list_font_music.Clear();
+        SoundMusicController.list_background_music.Clear();
         OnPlayerAlive.effect = null;
         EZ_Time.myDateTime = default(DateTime);
     }

@@ -473,9 +473,9 @@ public class Controller : MonoBehaviour , AppodealAds.Unity.Common.IRewardedVide
 		bool containsAdditionalData = (additionalData != null && additionalData.ContainsKey("money"));
 		if (containsAdditionalData)
 		{
-			string valu = additionalData["money"].ToString();
+			string value = additionalData["money"].ToString();
 			int money = PlayerPrefs.GetInt("money");
-			money = money + int.Parse(valu);
+			money = money + int.Parse(value);
 			PlayerPrefs.SetInt("money", money);
 			PlayerPrefs.Save();
 		}
@@ -715,7 +715,7 @@ public class Controller : MonoBehaviour , AppodealAds.Unity.Common.IRewardedVide
 		}
 	}
 
-	int[] randomMas;
+	int[] randomOrder;
 	System.Random random = new System.Random();
 	IEnumerator trackWorker;
 	IEnumerator curvedChanger;
@@ -731,9 +731,9 @@ public class Controller : MonoBehaviour , AppodealAds.Unity.Common.IRewardedVide
 			yield return new WaitForSeconds(0.3f);
 			// Sections are visited in a fresh random order each tick, so the order in which they
 			// are re-chained, and the track sequence, varies.
-			randomMas = Enumerable.Range(0, list_ActiveSections.Count).OrderBy(n => random.Next()).ToArray();
+			randomOrder = Enumerable.Range(0, list_ActiveSections.Count).OrderBy(n => random.Next()).ToArray();
 			
-			foreach (int i in randomMas)
+			foreach (int i in randomOrder)
 			{
 					// Rotation animations play only on sections whose start is less than two
 					// section lengths ahead of the player.

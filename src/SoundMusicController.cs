@@ -8,7 +8,7 @@ using UnityEngine.Audio;
 /// </summary>
 public class SoundMusicController : MonoBehaviour {
 
-    public static List<AudioClip> list_font_music = new List<AudioClip>();
+    public static List<AudioClip> list_background_music = new List<AudioClip>();
     private AudioSource audioSource;
 
     void Awake() {
@@ -19,10 +19,10 @@ public class SoundMusicController : MonoBehaviour {
             StaticParams.isSound = false;
         }
 
-        if (list_font_music.Count == 0) {
+        if (list_background_music.Count == 0) {
             foreach (AudioClip p in Resources.LoadAll<AudioClip>("Sounds/")) {
                 if (p.name.Contains("music")) {
-                    list_font_music.Add(p);
+                    list_background_music.Add(p);
                 }
             }
         }
@@ -36,7 +36,7 @@ public class SoundMusicController : MonoBehaviour {
         if (StaticParams.isSound) {
             if (!audioSource.isPlaying) {
                 // Throws if no music clips were found.
-                audioSource.clip = list_font_music[Random.Range(0, list_font_music.Count)];
+                audioSource.clip = list_background_music[Random.Range(0, list_background_music.Count)];
                 audioSource.Play();
             }
         } else {

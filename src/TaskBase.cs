@@ -22,7 +22,7 @@ public abstract class TaskBase : MonoBehaviour {
     }
 
     public virtual DayChangeType WhatIsTheDay(string _TaskName) {
-        int getInt = PlayerPrefs.GetInt(_TaskName + "_day");
+        int savedDay = PlayerPrefs.GetInt(_TaskName + "_day");
 
         // A year of 1 means the time has not been received, which is treated as no internet.
         if (EZ_Time.myDateTime.Year == 1) {
@@ -31,7 +31,7 @@ public abstract class TaskBase : MonoBehaviour {
         }
         // Compares only the day of year, so the same date a year later also counts as the same
         // day.
-        if (getInt == EZ_Time.myDateTime.DayOfYear) {
+        if (savedDay == EZ_Time.myDateTime.DayOfYear) {
             return DayChangeType.sameDay;
         }
         return DayChangeType.nextDay;
