@@ -18,8 +18,7 @@ public class CameraFollowFirst : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         // Aims 5 units behind the target along its facing.
-        Vector3 h = target.transform.forward * 5f;
-        Vector3 setPosition = target.transform.position - h;
+        Vector3 setPosition = target.transform.position - target.transform.forward * 5f;
         // Then targetUP higher and targetDistance further back, as offsets from that point.
         setPosition = setPosition + Vector3.up * targetUP - target.transform.forward * targetDistance;
         transform.position = Vector3.SmoothDamp(transform.position, setPosition, ref velocity, 0.05f);

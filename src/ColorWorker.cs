@@ -75,12 +75,12 @@ public class ColorWorker : MonoBehaviour {
                     _material.SetColor("_Color", new Color(meinColor.r, meinColor.g, meinColor.b, meinColor.a));
                 }
                 //Farbwerte in PlayerPrefs abspeichern, für Anwendung bei Start
-                PlayerPrefs.SetFloat(_player.name + (string)objectToChange + "_r", meinColor.r);
+                PlayerPrefs.SetFloat(_player.name + objectToChange + "_r", meinColor.r);
                 // The key is player name + part + channel, for example "player0hair_g".
                 // ApplyStartColor and StoreDefaultColor use the same scheme.
-                PlayerPrefs.SetFloat(_player.name + (string)objectToChange + "_g", meinColor.g);
-                PlayerPrefs.SetFloat(_player.name + (string)objectToChange + "_b", meinColor.b);
-                PlayerPrefs.SetFloat(_player.name + (string)objectToChange + "_a", meinColor.a);
+                PlayerPrefs.SetFloat(_player.name + objectToChange + "_g", meinColor.g);
+                PlayerPrefs.SetFloat(_player.name + objectToChange + "_b", meinColor.b);
+                PlayerPrefs.SetFloat(_player.name + objectToChange + "_a", meinColor.a);
                 break;
             }
         }

@@ -25,8 +25,8 @@ public class OnPlayerTurbo : MonoBehaviour {
         {
             PlayerPrefs.SetInt("turbo", 5);
         }
-        time = PlayerPrefs.GetInt("turbo"); ;
-        playerMoveVer3.god = true; ;
+        time = PlayerPrefs.GetInt("turbo");
+        playerMoveVer3.god = true;
 
         // Stored before any change so the player slows back to this speed.
         defaultSpeed = playerMoveVer3.speedMoveForvard;

@@ -12,7 +12,7 @@ public class SoundEffectsController : MonoBehaviour {
 
     void Awake() {
         if (list_sound_effects.Count == 0) {
-            foreach (AudioClip p in (AudioClip[])Resources.LoadAll<AudioClip>("Sounds/")) {
+            foreach (AudioClip p in Resources.LoadAll<AudioClip>("Sounds/")) {
                 if (p.name.Contains("music")) {
                     continue;
                 }
@@ -23,11 +23,10 @@ public class SoundEffectsController : MonoBehaviour {
 
     public static void Play_ByType(AuType _auT) {
         AudioClip audioclip;
-        AuType auT = _auT;
-        if (auT == AuType.wheel) {
+        if (_auT == AuType.wheel) {
             audioclip = SelectSingle(_auT.ToString());
         } else {
-            if (auT == AuType.slide) {
+            if (_auT == AuType.slide) {
                 audioclip = SelectRandom(_auT.ToString());
             } else {
                 audioclip = SelectSingle(_auT.ToString());
