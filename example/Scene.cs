@@ -125,7 +125,7 @@ public static class Scene {
             foreach (float z in new[] { 3f, 6f }) {
                 Thing("Coin", "Coin", new Vector3(0, 1, z), section.transform, typeof(BoxCollider), typeof(Animator), typeof(OnBonusCoin), typeof(OnBonusGlobal));
             }
-            foreach (float x in new[] { -2.5f, 2.5f }) {
+            foreach (float x in new[] { -PlayerMoveVer3.laneDistance, PlayerMoveVer3.laneDistance }) {
                 Thing("Obstacle", "Obstacle", new Vector3(x, 1, -8), section.transform, typeof(BoxCollider), typeof(OnBonusGlobal));
             }
             if (i == 1) {

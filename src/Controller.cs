@@ -229,8 +229,8 @@ public class Controller : MonoBehaviour , AppodealAds.Unity.Common.IRewardedVide
 			onButtonVideoPressed = true;
 			goPanelPanelGameOverClock.SetActive(false);
 			goPanelGameover.SetActive(true);
-			AppodealAds.Unity.Api.Appodeal.show(128);
-			AppodealAds.Unity.Api.Appodeal.cache(128);
+			AppodealAds.Unity.Api.Appodeal.show(AppodealAds.Unity.Api.Appodeal.REWARDED_VIDEO);
+			AppodealAds.Unity.Api.Appodeal.cache(AppodealAds.Unity.Api.Appodeal.REWARDED_VIDEO);
 		});
 
 		btnButtonPaint.onClick.AddListener(() =>
@@ -459,10 +459,10 @@ public class Controller : MonoBehaviour , AppodealAds.Unity.Common.IRewardedVide
 		AppodealAds.Unity.Api.Appodeal.setLogging(true);
 		AppodealAds.Unity.Api.Appodeal.confirm(2);
 		AppodealAds.Unity.Api.Appodeal.setRewardedVideoCallbacks(this);
-		AppodealAds.Unity.Api.Appodeal.initialize(appKey, 128);
-		AppodealAds.Unity.Api.Appodeal.cache(128);
-		AppodealAds.Unity.Api.Appodeal.initialize(appKey, 8);
-		AppodealAds.Unity.Api.Appodeal.show(8);
+		AppodealAds.Unity.Api.Appodeal.initialize(appKey, AppodealAds.Unity.Api.Appodeal.REWARDED_VIDEO);
+		AppodealAds.Unity.Api.Appodeal.cache(AppodealAds.Unity.Api.Appodeal.REWARDED_VIDEO);
+		AppodealAds.Unity.Api.Appodeal.initialize(appKey, AppodealAds.Unity.Api.Appodeal.BANNER);
+		AppodealAds.Unity.Api.Appodeal.show(AppodealAds.Unity.Api.Appodeal.BANNER);
 		OneSignal.Init("YOUR_ONESIGNAL_APP_ID", HandleNotification);
 	}
 
